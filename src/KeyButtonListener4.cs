@@ -9,7 +9,7 @@ using UnityEngine.EventSystems;
 public class KeyButtonListener4 : MonoBehaviour, IPointerUpHandler, IPointerDownHandler 
 {
 	public AudioSource audioSource;
-	public FSlotsCtrl slotCtrl;
+	public STReelCtrl slotCtrl;
 
 	[System.NonSerialized]public bool pressed=false;
 
@@ -30,7 +30,7 @@ public class KeyButtonListener4 : MonoBehaviour, IPointerUpHandler, IPointerDown
 		pressed = true;
 		PressSoundButtonClick ();
 		// Runs even when audioSource is null, since only the sound step returns early.
-		slotCtrl.PressRunReq ();
+		slotCtrl.PressReel ();
 	}
 
 	public void OnPointerUp (PointerEventData eventData)

@@ -9,7 +9,7 @@ public class STReelResultCode : MonoBehaviour {
 	[System.NonSerialized]
 	public STGameMode gameMode;
 	/// <summary>
-	/// Indexed by table row and filled in Start; rows 62-64 are left unassigned.
+	/// Indexed by table row and filled in Start; rows 62-64 stay empty and lookups pass over them.
 	/// </summary>
 	jackPotInfo[] jackPotInfoLists = new jackPotInfo[65];
 	
@@ -760,7 +760,7 @@ public class STReelResultCode : MonoBehaviour {
 		int i;
 		for (i=0; i<jackPotInfoLists.Length; i++) {
 			j = jackPotInfoLists[i];
-			if(item == j.code){
+			if(j != null && item == j.code){
 				return j;
 			}
 		}

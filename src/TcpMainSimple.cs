@@ -111,6 +111,8 @@ public class TCPMainSimple : MonoBehaviour
 		Application.Quit();
     }
     // Use this for initialization
+    private void Start() { ConnectToServer(); }
+
     public bool ConnectToServer()
     {
         GameObject globalObjcet = GameObject.Find("Global");
