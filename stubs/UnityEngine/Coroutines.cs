@@ -45,14 +45,12 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
 
-		public string url { get; }
 		public string error { get; private set; }
 		public string text { get; private set; } = string.Empty;
 		public bool isDone { get { return done; } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			Task.Run(async () =>
 			{
 				try

@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public static void Destroy(Object obj) { DestroyImmediate(obj); }
-
 		public static void DestroyImmediate(Object obj)
 		{
 			var go = obj as GameObject;
@@ -97,8 +95,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
 
-		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
-
 		public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -125,7 +121,6 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 	}
 
@@ -152,7 +147,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
 
 		public void SetParent(Transform newParent)
 		{
@@ -162,7 +156,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string childName) { return children.FirstOrDefault(c => c.name == childName); }
-		public Transform Find(string childName) { return FindChild(childName); }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
