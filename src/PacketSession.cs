@@ -13,7 +13,6 @@ public class PacketSession
 	byte[] received = new byte[65536 + 4];
 	int count = 0;
 	bool error = false;
-	int errorCode = 0;
 
 	/// <summary>
 	/// Throws TimeoutException when not connected within timeout ms, SocketException when refused.
@@ -52,7 +51,6 @@ public class PacketSession
 	public void SetError (int code)
 	{
 		error = true;
-		errorCode = code;
 	}
 
 	public bool GetError ()
