@@ -9,7 +9,7 @@ public class STReelResultCode : MonoBehaviour {
 	[System.NonSerialized]
 	public STGameMode gameMode;
 	/// <summary>
-	/// Indexed by table row and filled in Start; rows 62-64 stay empty and lookups pass over them.
+	/// Indexed by table row and filled in Start; rows 62-64 stay empty, and getReelItemClass passes over them.
 	/// </summary>
 	jackPotInfo[] jackPotInfoLists = new jackPotInfo[65];
 	
