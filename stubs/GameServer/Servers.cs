@@ -92,28 +92,21 @@ namespace GameServer
 			}
 		}
 
-		static bool ReadExactly(Stream s, byte[] buffer, int count)
-		{
-			int got = 0;
-			while (got < count)
-			{
-				int n = s.Read(buffer, got, count - got);
-				if (n == 0) return false;
-				got += n;
-			}
-			return true;
-		}
-
 		/// <summary>Reads one packet; false when the client has gone.</summary>
 		static bool ReadPacket(Stream s, out int protocol, out byte[] body)
 		{
 			var header = new byte[4];
 			body = null;
 			protocol = 0;
-			if (!ReadExactly(s, header, 4)) return false;
-			protocol = BinaryPrimitives.ReadUInt16LittleEndian(header.AsSpan(2));
-			body = new byte[BinaryPrimitives.ReadUInt16LittleEndian(header)];
-			return ReadExactly(s, body, body.Length);
+			try
+			{
+				s.ReadExactly(header);
+				protocol = BinaryPrimitives.ReadUInt16LittleEndian(header.AsSpan(2));
+				body = new byte[BinaryPrimitives.ReadUInt16LittleEndian(header)];
+				s.ReadExactly(body);
+				return true;
+			}
+			catch (EndOfStreamException) { return false; }
 		}
 
 		static void WritePacket(Stream s, int protocol, byte[] body, int count)
