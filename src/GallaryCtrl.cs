@@ -61,13 +61,15 @@ public class GallaryCtrl : MonoBehaviour
 
 		Debug.Log ("IP:" + login_url);
 
-		// On a request error neither branch runs, leaving the screen without mainPanel.
+		// On a request error the gallery shows, as for any reply but "1".
 		if (www.error == null) {
 			if (www.text == "1") {
 				Application.LoadLevel ("TCPGetIP");
 			} else {
 				mainPanel.SetActive (true);
 			}
+		} else {
+			mainPanel.SetActive (true);
 		}
 	}
 

@@ -144,10 +144,11 @@ public class STReelCtrl : MonoBehaviour {
 			}
 			
 			if (l_ok) {
-				// Cleared before the one-second pause, so a manual PressReel during that pause can
-				// start a new spin while this one is still finishing.
-				action = false;
 				yield return new WaitForSeconds (1.0f);
+				// Cleared after the one-second pause, so a PressReel during it is ignored and the
+				// lines below are this spin's.
+				action = false;
+				OffLine (); 
 				if (top) {
 					lineCoro [0] = StartCoroutine (LineDraw (0));
 				}
@@ -160,9 +161,6 @@ public class STReelCtrl : MonoBehaviour {
 				if (gameScore > 0) {
 					StartCoroutine (EatCoin (gameScore));
 				}
-				// Runs straight after the line coroutines start, so they are stopped before their
-				// first half-second wait ends.
-				OffLine (); 
 				// Auto-spin chains the next spin from here; PressSpinButton only sets the flag.
 				if (play) {
 					PressReel ();

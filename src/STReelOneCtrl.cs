@@ -249,7 +249,7 @@ public class STReelOneCtrl : MonoBehaviour {
 		
 		InitSlotBar ();
 		
-		StartCoroutine ( IReelWheel () );
+		c = StartCoroutine ( IReelWheel () );
 		
 	}
 	
@@ -320,9 +320,9 @@ public class STReelOneCtrl : MonoBehaviour {
 			
 			// Runs at 1.2 times real time, so reel 0's 2.0 s curve takes about 1.67 s.
 			time += ( Time.deltaTime * ptime );
-			// Stops at the frame that would pass the end without drawing the final key; the small
-			// last step from the curve's approach is skipped.
+			// Stops at the frame that would pass the end, drawing the final key first.
 			if ( time >= aniEndTime ) {
+				WheelRoll (startCurve.Evaluate (aniEndTime));
 				break;
 			}
 			

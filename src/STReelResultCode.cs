@@ -9,7 +9,7 @@ public class STReelResultCode : MonoBehaviour {
 	[System.NonSerialized]
 	public STGameMode gameMode;
 	/// <summary>
-	/// Indexed by table row and filled in Start; rows 62-64 stay empty, and getReelItemClass passes over them.
+	/// Indexed by table row and filled in Start; rows 62-64 stay empty, and isCodeOut and getReelItemClass pass over them.
 	/// </summary>
 	jackPotInfo[] jackPotInfoLists = new jackPotInfo[65];
 	
@@ -744,7 +744,7 @@ public class STReelResultCode : MonoBehaviour {
 		int i;
 		for (i=0; i<jackPotInfoLists.Length; i++) {
 			jackPotInfo j = jackPotInfoLists[i];
-			if(j.code == code && j.position == 3){
+			if(j != null && j.code == code && j.position == 3){
 				return true;
 			}
 		}

@@ -146,18 +146,16 @@ public class TCPMainSimple : MonoBehaviour
                 catch (System.TimeoutException)
                 {
                     UnityEngine.Debug.Log("Coonection Timeout Error");
-                    StartCoroutine(NextLevel("NetError"));
                 }
                 catch (System.Net.Sockets.SocketException)
                 {
                     UnityEngine.Debug.Log("Coonection Socket Exception Error");
-                    StartCoroutine(NextLevel("NetError"));
                 }
             }    
         }
 
-        // With no successful entry, NetError is loaded, and a failed entry may already have
-        // started a load.
+        // With no successful entry, NetError is loaded; a failed entry alone loads nothing, so a
+        // later entry can still connect.
         if (!connected)
         {
             connectError = true;

@@ -44,6 +44,9 @@ public class GameTests
 			WWWLocated.Instance.baseUrl = "http://127.0.0.1:" + web;
 			Assert.True(Play.Until(() => Host.Scene == "TCPGetIP"));
 		}
+		Play.Start("Gallary");
+		WWWLocated.Instance.baseUrl = "http://127.0.0.1:" + Play.FreePort();
+		Assert.True(Play.Until(() => Active("MainPanel")));
 	}
 
 	[Fact]
@@ -75,6 +78,14 @@ public class GameTests
 		Assert.True(Play.Until(() => Host.Scene == "NetError"));
 		Assert.True(Play.Printed("Coonection Socket Exception Error"));
 		Assert.False(GameInfo.Instance.heartBeatOn);
+
+		Play.Start("Game", Play.FreePort());
+		var working = Play.Find("Global").AddComponent<IPList>();
+		working.port = Play.GamePort;
+		working.use = true;
+		Assert.True(Connected());
+		Play.Frames(0.5f);
+		Assert.Equal("Game", Host.Scene);
 	}
 
 	[Fact]
