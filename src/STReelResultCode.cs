@@ -19,7 +19,7 @@ public class STReelResultCode : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// Arguments are code, duplicate, isbonus, bonusbadang, itemid, itemCt, title, anjwl, then
+		// Arguments are code, duplicate, isbonus, bonusbadang, itemid, itemCt, title, position, then
 		// ck1-ck4 for a fixed layout. Codes are single characters matched against result-code
 		// characters.
 		jackPotInfoLists[0] = this.makeJackPotClass("1",1,0,0,0,1,"체리1개",0,0,0,0,0);
@@ -62,8 +62,8 @@ public class STReelResultCode : MonoBehaviour {
 
 		jackPotInfoLists[27] = this.makeJackPotClass("S",500,0,0,11,4,"37별타",1,9,4,5,6);
 
-		// Each pair shares itemid and layout and differs only in code and anjwl (3 versus 2).
-		// isCodeOut reports only the anjwl 3 row.
+		// Each pair shares itemid and layout and differs only in code and position (3 versus 2).
+		// isCodeOut reports only the position 3 row.
 		jackPotInfoLists[28] = this.makeJackPotClass("a", 3, 0, 0, 12, 4, "체리속 세븐",3,0,4,4,0);
 		jackPotInfoLists[29] = this.makeJackPotClass("ⅰ", 3, 0, 0, 12, 4, "체리속 세븐",2,0,4,4,0);
 
@@ -139,10 +139,10 @@ public class STReelResultCode : MonoBehaviour {
 	#region 직품 클래스를 만든다.
 	/// <summary>
 	/// Packs one table row. itemRandom holds four alternative 4-symbol layouts that show the
-	/// combination, and one is chosen per spin. anjwl is stored as position; when it is above 0,
+	/// combination, and one is chosen per spin. When position is above 0,
 	/// ck1-ck4 give a fixed layout repeated in all four variants.
 	/// </summary>
-	jackPotInfo makeJackPotClass(string code,int duplicate,int isbonus,int bonusbadang,int itemid,int itemCt,string title,int anjwl,int ck1,int ck2,int ck3,int ck4){
+	jackPotInfo makeJackPotClass(string code,int duplicate,int isbonus,int bonusbadang,int itemid,int itemCt,string title,int position,int ck1,int ck2,int ck3,int ck4){
 		jackPotInfo j = new jackPotInfo();
 		int[] itemrandom = new int[16];
 		j.code = code;
@@ -152,11 +152,11 @@ public class STReelResultCode : MonoBehaviour {
 		j.itemId = itemid;
 		j.itemCt = itemCt;
 		j.title = title;
-		j.position = anjwl;
+		j.position = position;
 
 		// Fixed-layout rows ignore itemid and itemCt when building the pattern; every variant is
 		// ck1, ck2, ck3, ck4.
-		if(anjwl > 0){
+		if(position > 0){
 			itemrandom[0] = ck1;
 			itemrandom[1] = ck2;
 			itemrandom[2] = ck3;
